@@ -8,7 +8,8 @@ using System.Threading.Tasks;
 using System.Web.Script.Serialization;
 
 namespace PrideDor { internal static class VerificadorApi {
-    private static readonly Uri Endpoint = new Uri("https://verificacion.example/EquipoVerificar.ashx");
+    // VERIFICACION_URL, where it is set, points the request at another server.
+    private static readonly Uri Endpoint = new Uri(Environment.GetEnvironmentVariable("VERIFICACION_URL") ?? "https://verificacion.example/EquipoVerificar.ashx");
     /// <summary>
     /// Redirects are not followed, so a 3xx comes back as its own status and ends as a
     /// non-approval.
