@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 
 namespace PrideDor.Tests { internal static class Ejecucion {
     public const string Reto = "0123456789abcdef0123456789abcdef0123456789abcdef0123456789abcdef";
+    public const string MachineGuid = "6f1c1d2e-3a4b-4c5d-8e9f-0a1b2c3d4e5f";
     /// <summary>
     /// Runs the built PrideDor.exe under mono as the browser does, with these environment
     /// variables added, and returns its exit code and what it wrote.
