@@ -7,8 +7,8 @@ namespace PrideDor { internal static class Activacion {
     /// so any letter case in the link gives the same value.
     /// </summary>
     public static bool TryParse(string enlace, out string reto) {
-        var empata = Regex.Match(enlace, @"\Asolrevex-token://verificar/([0-9a-fA-F]{64})\z", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
-        reto = empata.Success ? empata.Groups[1].Value.ToLowerInvariant() : null;
-        return empata.Success;
+        var coincidencia = Regex.Match(enlace, @"\Asolrevex-token://verificar/([0-9a-fA-F]{64})\z", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+        reto = coincidencia.Success ? coincidencia.Groups[1].Value.ToLowerInvariant() : null;
+        return coincidencia.Success;
     }
 }}
