@@ -16,8 +16,8 @@ namespace PrideDor { internal static class Program {
     private static async Task<int> Verificar(string reto) {
         string huella = await LimiteEspera.LeerHuellaAsync(CancellationToken.None).ConfigureAwait(false);
         var resultado = await VerificadorApi.EnviarAsync(reto, huella, CancellationToken.None).ConfigureAwait(false);
-        Console.WriteLine(resultado.Item2);
+        Console.WriteLine(resultado.mensaje);
         // Only 204 counts as approval and gives 0; every other status gives 3.
-        return resultado.Item1 == 204 ? 0 : 3;
+        return resultado.estado == 204 ? 0 : 3;
     }
 }}
