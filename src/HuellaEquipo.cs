@@ -9,11 +9,11 @@ namespace PrideDor { internal static class HuellaEquipo {
         using (var busqueda = new ManagementObjectSearcher("root\\CIMV2", "SELECT UUID FROM Win32_ComputerSystemProduct")) {
             busqueda.Options.Timeout = TimeSpan.FromSeconds(8);
             using (var respuesta = busqueda.Get()) {
-                foreach (ManagementObject valor in respuesta)
-                using (valor) {
+                foreach (ManagementObject producto in respuesta)
+                using (producto) {
                     // Skips missing, empty, all-ones and the two listed UUID values, so the loop
                     // only returns a UUID that passes these checks.
-                    if (!Guid.TryParse(valor["UUID"] as string, out var uuid) || uuid == Guid.Empty || uuid == Guid.Parse("ffffffff-ffff-ffff-ffff-ffffffffffff") || uuid == Guid.Parse("03000200-0400-0500-0006-000700080009") || uuid == Guid.Parse("00020003-0004-0005-0006-000700080009"))
+                    if (!Guid.TryParse(producto["UUID"] as string, out var uuid) || uuid == Guid.Empty || uuid == Guid.Parse("ffffffff-ffff-ffff-ffff-ffffffffffff") || uuid == Guid.Parse("03000200-0400-0500-0006-000700080009") || uuid == Guid.Parse("00020003-0004-0005-0006-000700080009"))
                         continue;
                     // The prefix keeps a UUID hash apart from a MachineGuid hash of the same GUID
                     // text.
