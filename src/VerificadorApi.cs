@@ -32,7 +32,7 @@ namespace PrideDor { internal static class VerificadorApi {
                 respuesta.StatusCode == HttpStatusCode.Forbidden ? "El equipo no está autorizado. Regresa al navegador." :
                 respuesta.StatusCode == HttpStatusCode.Gone ? "El intento venció o ya se usó. Inicia una nueva verificación desde la web." :
                 respuesta.StatusCode == HttpStatusCode.UpgradeRequired ? "Actualiza PrideDor desde la página de acceso." :
-                (HttpStatusCode)429 == respuesta.StatusCode ? "Demasiados intentos. Espera antes de volver a verificar." :
+                respuesta.StatusCode == (HttpStatusCode)429 ? "Demasiados intentos. Espera antes de volver a verificar." :
                 respuesta.StatusCode == HttpStatusCode.NotFound ? "La ruta de verificación aún no está disponible en el servidor." :
                 "El servidor no pudo verificar el equipo. Regresa al navegador.";
             return ((int)respuesta.StatusCode, mensaje);
